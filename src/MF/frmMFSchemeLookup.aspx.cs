@@ -25,7 +25,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
     /// </summary>
     int nTransTypeAllowed = MFConfigManager.MF_MW_TRANSACTIONTYPE_ALLOWED;
     private static int VAL_ACTION_INDEX = 0;
-    public static string strPage = string.Empty; 
+    public string strPage = string.Empty; 
     private bool IsTransAllowed;
     /// <summary>
     /// Set while the header row binds and read by every data row after it. It stays -1 until a
