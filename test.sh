@@ -1,10 +1,9 @@
 #!/usr/bin/env bash
-# Builds, starts the site on 127.0.0.1:PORT (default 8090) with start.sh, runs the tests against it, and
-# stops the site again, also when a test fails.
+# Starts the site on 127.0.0.1:PORT (default 8090) with start.sh (which installs what it lacks and builds),
+# builds and runs the tests against it, and stops the site again, also when a test fails.
 set -euo pipefail
 cd "$(dirname "$0")"
 PORT=${PORT:-8090}
-dotnet build tests -v q -nologo
 mkdir -p .run
 setsid ./start.sh "$PORT" > .run/test-site.log 2>&1 &
 SITE=$!
@@ -13,4 +12,4 @@ until curl -sf -o /dev/null "http://127.0.0.1:$PORT/MF/frmMFSchemeLookup.aspx"; 
     kill -0 $SITE 2>/dev/null || { cat .run/test-site.log; exit 1; }
     sleep 1
 done
-SITE_URL="http://127.0.0.1:$PORT" dotnet test tests --no-build
+SITE_URL="http://127.0.0.1:$PORT" dotnet test tests
