@@ -108,7 +108,7 @@ namespace MFSchemeLookup.Tests
         [Fact]
         public void AFailingMastersListIsLoggedAndLeavesOnlyAll()
         {
-            new Lookup();
+            var opened = new Lookup();
             string db = Path.Combine(Lookup.AppData, "MF.db"), log = Path.Combine(Lookup.AppData, "ErrorLog.txt");
             int lines = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             File.Move(db, db + ".away");
@@ -117,12 +117,13 @@ namespace MFSchemeLookup.Tests
                 var page = new Lookup();
                 Assert.Equal(new[] { "0" }, page.Options("ddlAMCName"));
                 Assert.Equal(new[] { "0" }, page.Options("ddlSubOption"));
+                Assert.Contains("disabled=\"disabled\" value=\"1\" checked", opened.Post("__EVENTTARGET", "ddlPlanName", "ddlPlanName", "49").Html);
             }
             finally
             {
                 File.Move(db + ".away", db);
             }
-            Assert.Contains("frmMFSchemeLookup.aspx BindDropDownLists: ", File.ReadAllLines(log).Skip(lines).Single());
+            Assert.Equal(2, File.ReadAllLines(log).Skip(lines).Count(line => line.Contains("frmMFSchemeLookup.aspx BindDropDownLists: ")));
         }
     }
 }

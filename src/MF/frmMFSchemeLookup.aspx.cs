@@ -478,7 +478,10 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
 
             grdSchemeList.PageSize = System.Convert.ToInt32(ddlPageSize.SelectedValue);
 
-            hidTokenNo.Value = randToken.Next(99999999).ToString();
+            lock (randToken)
+            {
+                hidTokenNo.Value = randToken.Next(99999999).ToString();
+            }
         }
         catch (Exception ex)
         {
@@ -694,7 +697,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
         string strHeadPlanCode = "49";
         // Quotes in the selected code are doubled so the value stays a single literal inside the
         // DataTable.Select filter.
-        DataRow[] drPlan = dtPlan.Select("sPlanCode = '" + strPlanCode.Replace("'", "''") + "'" + "and sHeadPlanCode ='" + strHeadPlanCode + "'");
+        DataRow[] drPlan = dtPlan == null ? new DataRow[0] : dtPlan.Select("sPlanCode = '" + strPlanCode.Replace("'", "''") + "'" + "and sHeadPlanCode ='" + strHeadPlanCode + "'");
 
         // When the selected plan is plan 49 itself, or a plan whose head plan is 49, the new-offer
         // filter is forced to 1 and locked. Choosing any other plan, or "All", resets it to 0 and
