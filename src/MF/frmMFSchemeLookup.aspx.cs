@@ -41,7 +41,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
     /// Loaded when each page instance is created. BindColorCode and the row colouring both read
     /// from this one table.
     /// </summary>
-    DataTable dtColorCode = (DataTable)CacheManager.GetMFMasterFromCache(12, "MFCOLORCODE");
+    DataTable dtColorCode = CacheManager.GetMFMasterFromCache(12, "MFCOLORCODE");
 
     #endregion
 
@@ -217,11 +217,11 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
                 // True when hdExchangeAllowed is "0", which BindExchangeList sets for admins and
                 // for users whose exchanges allow exchange mode. When false, column 1 is hidden in
                 // the header and in every data row.
-                bquerystring = hdExchangeAllowed.Value == "0" ? true : false;
+                bquerystring = hdExchangeAllowed.Value == "0";
             }
 
             if (Request.QueryString["PageName"] != null)
-                strPage = Request.QueryString["PageName"].ToString();
+                strPage = Request.QueryString["PageName"];
 
             if (e.Row.RowType == DataControlRowType.Header)
             {
@@ -352,9 +352,9 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
 
                 ImageButton imgbtnPurchase = (ImageButton)e.Row.Cells[VAL_ACTION_INDEX].FindControl("imgbtnPurchase");
                 // These flag columns hold integers. Any non-zero value counts as allowed.
-                bool bpurFlag = Convert.ToBoolean(Convert.ToInt32(drw[Convert.ToString("PurFlag")]));
-                bool bredeemFlag = Convert.ToBoolean(Convert.ToInt32(drw[Convert.ToString("RedFlag")]));
-                bool bsipFlag = Convert.ToBoolean(Convert.ToInt32(drw[Convert.ToString("SIPFlag")]));
+                bool bpurFlag = Convert.ToBoolean(Convert.ToInt32(drw["PurFlag"]));
+                bool bredeemFlag = Convert.ToBoolean(Convert.ToInt32(drw["RedFlag"]));
+                bool bsipFlag = Convert.ToBoolean(Convert.ToInt32(drw["SIPFlag"]));
                 /**If exchange is STAR as direct transfer mode of payment, then sip is not allowed*/
                 if (strExchangeCode == "1" && MFConfigManager.IS_RTA_PAYMENT_MODE_DIRECT_TRANSFER)
                 {
@@ -693,7 +693,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
             ErrorLog.WriteLog("frmMFSchemeLookup.aspx", "BindDropDownLists", objres.Messages[0].ToString());
         }
 
-        string strPlanCode = ddlPlanName.SelectedValue.ToString();
+        string strPlanCode = ddlPlanName.SelectedValue;
         string strHeadPlanCode = "49";
         // Quotes in the selected code are doubled so the value stays a single literal inside the
         // DataTable.Select filter.
