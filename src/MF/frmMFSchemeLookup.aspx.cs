@@ -702,7 +702,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
         // When the selected plan is plan 49 itself, or a plan whose head plan is 49, the new-offer
         // filter is forced to 1 and locked. Choosing any other plan, or "All", resets it to 0 and
         // unlocks it.
-        if ((strPlanCode != "0" && (drPlan.Length > 0 || ddlPlanName.SelectedValue == "49")))
+        if ((strPlanCode != "0" && (drPlan.Length > 0 || strPlanCode == strHeadPlanCode)))
         {
             rdlstNFO.SelectedValue = "1";
             rdlstNFO.Enabled = false;
