@@ -211,13 +211,13 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
 
         try
         {
-            bool bquerystring = true;
+            bool bExchangeModeAllowed = true;
             if (!GenericConfigManager.IsAdminUser)
             {
                 // True when hdExchangeAllowed is "0", which BindExchangeList sets for admins and
                 // for users whose exchanges allow exchange mode. When false, column 1 is hidden in
                 // the header and in every data row.
-                bquerystring = hdExchangeAllowed.Value == "0";
+                bExchangeModeAllowed = hdExchangeAllowed.Value == "0";
             }
 
             if (Request.QueryString["PageName"] != null)
@@ -232,7 +232,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
                     e.Row.Cells[VAL_ACTION_INDEX].CssClass = "noDisplay";
                 }
 
-                if (!bquerystring)
+                if (!bExchangeModeAllowed)
                 {
                     e.Row.Cells[1].CssClass = "noDisplay"; 
                 }
@@ -290,7 +290,7 @@ public partial class MF_frmMFSchemeLookup : FT.BasePage
 
                 DataRowView drw = (DataRowView)e.Row.DataItem;
 
-                if (!bquerystring)
+                if (!bExchangeModeAllowed)
                 {
                     e.Row.Cells[1].CssClass = "noDisplay"; 
                 }
