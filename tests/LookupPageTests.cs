@@ -5,9 +5,9 @@ using Xunit;
 namespace MFSchemeLookup.Tests
 {
     /// <summary>
-    /// One test a job of the lookup, through the running site as a browser drives it.
+    /// What a user does on the lookup, through the running site as a browser drives it.
     /// </summary>
-    public class JobTests
+    public class LookupPageTests
     {
         [Fact]
         public void OpenFillsTheFiltersOfTheUsersFirstExchange()

@@ -12,9 +12,9 @@ using Xunit;
 namespace MFSchemeLookup.Tests
 {
     /// <summary>
-    /// The rules that the lookup's jobs rest on, called directly on the seeded MF database.
+    /// The business rules that the lookup rests on, called directly on the seeded MF database.
     /// </summary>
-    public class RuleTests
+    public class BusinessLogicTests
     {
         private static readonly string Connection = "Data Source=" + Path.Combine(Lookup.AppData, "MF.db") + ";FailIfMissing=True";
 
